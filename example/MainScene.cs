@@ -6,9 +6,7 @@ using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.SceneManagement;
 
-/// <summary>
-/// The scene "Main" as its scene file would hold it, built in code from plain placeholder objects.
-/// </summary>
+// The scene "Main" as its scene file would hold it, built from plain placeholder objects.
 public static class MainScene
 {
     public static void Register()
@@ -23,13 +21,13 @@ public static class MainScene
         gameManager.GameOverPanel = new GameObject("GameOverPanel");
         gameManager.GameOverPanel.SetActive(false);
 
-        var colors = new[] { new Color(1, 0, 0), new Color(0, 0, 1), new Color(0, 1, 0), new Color(1, 1, 0) };
-        var places = new[] { new Vector3(-3, 0, -3), new Vector3(3, 0, 3), new Vector3(-3, 0, 3), new Vector3(3, 0, -3) };
-        gameManager.Players = new List<GameObject>();
-        for (int intPlayer = 1; intPlayer <= 4; intPlayer++)
+        gameManager.Players = new List<GameObject>
         {
-            gameManager.Players.Add(CreatePlayer(intPlayer, places[intPlayer - 1], colors[intPlayer - 1]));
-        }
+            CreatePlayer(1, new Vector3(-3, 0, -3), new Color(1, 0, 0)),
+            CreatePlayer(2, new Vector3(3, 0, 3), new Color(0, 0, 1)),
+            CreatePlayer(3, new Vector3(-3, 0, 3), new Color(0, 1, 0)),
+            CreatePlayer(4, new Vector3(3, 0, -3), new Color(1, 1, 0))
+        };
         var player1 = gameManager.Players[0].transform;
 
         var cameraZoom = new GameObject("Main Camera", typeof(CameraZoom)).GetComponent<CameraZoom>();
@@ -40,10 +38,10 @@ public static class MainScene
         followCamera.transform.position = new Vector3(-3, 6, -11);
         followCamera.GetComponent<CameraFollow>().target = player1;
 
-        var orbitCamera = new GameObject("Orbit Camera", typeof(CameraRotate));
-        orbitCamera.transform.position = new Vector3(-3, 3, -9);
-        orbitCamera.GetComponent<CameraRotate>().Robot = player1;
-        orbitCamera.GetComponent<CameraRotate>().Player = 1;
+        var cameraRotate = new GameObject("Orbit Camera", typeof(CameraRotate)).GetComponent<CameraRotate>();
+        cameraRotate.transform.position = new Vector3(-3, 3, -9);
+        cameraRotate.Robot = player1;
+        cameraRotate.Player = 1;
 
         var follower = new GameObject("Follower", typeof(TransformFollower)).GetComponent<TransformFollower>();
         SetSerialized(follower, "target", player1.Find("RobotModel"));
@@ -55,12 +53,9 @@ public static class MainScene
         var createEdge = new GameObject("Edge", typeof(CreateEdge)).GetComponent<CreateEdge>();
         createEdge.Blocks = new[] { new GameObject("Block", typeof(Renderer)), new GameObject("Rock", typeof(Renderer)) };
         createEdge.Container = new GameObject("Arena");
-        createEdge.intXStart = -10;
-        createEdge.intXEnd = 10;
-        createEdge.intZStart = -10;
-        createEdge.intZEnd = 10;
-        createEdge.intXStep = 5;
-        createEdge.intZStep = 5;
+        createEdge.intXStart = createEdge.intZStart = -10;
+        createEdge.intXEnd = createEdge.intZEnd = 10;
+        createEdge.intXStep = createEdge.intZStep = 5;
 
         var goal = new GameObject("Goal");
         goal.transform.position = new Vector3(-8, 0, 8);
@@ -92,13 +87,11 @@ public static class MainScene
     static GameObject CreateChild(string name, GameObject parent, params Type[] components)
     {
         var child = new GameObject(name, components);
-        child.transform.parent = parent.transform;
+        child.transform.SetParent(parent.transform);
         return child;
     }
 
-    /// <summary>
-    /// Sets a private serialized field, as the scene file does.
-    /// </summary>
+    // Sets a private serialized field, as the scene file does.
     public static void SetSerialized(Component component, string field, object value)
     {
         component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(component, value);

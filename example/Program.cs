@@ -4,43 +4,36 @@ using Assets.Scripts;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-/// <summary>
-/// Does the host's part: loads "Main", takes one command a line from standard input in place of
-/// the pads and the buttons, and prints what the screen would show.
-/// </summary>
+// Does the host's part: loads "Main", takes typed lines in place of the pads and the buttons, and
+// prints what the screen would show.
 class Program
 {
     static void Main()
     {
         MainScene.Register();
         SceneManager.LoadScene("Main");
-
         string strLine;
         while ((strLine = Console.ReadLine()) != null)
         {
-            var astrWords = strLine.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            switch (astrWords.Length > 0 ? astrWords[0] : "")
+            var astrWords = (strLine + " ").Split(' ');
+            var strValue = astrWords[1];
+            switch (astrWords[0])
             {
                 case "pads":
-                    Input.SetJoystickNames(astrWords.Length > 1 ? astrWords[1].Split(',') : new string[0]);
+                    Input.SetJoystickNames(strValue.Split(','));
                     break;
                 case "axis":
-                    Input.SetAxis(astrWords[1], float.Parse(astrWords[2], CultureInfo.InvariantCulture));
+                    Input.SetAxis(strValue, float.Parse(astrWords[2], CultureInfo.InvariantCulture));
                     break;
                 case "run":
-                    Engine.Play(float.Parse(astrWords[1], CultureInfo.InvariantCulture));
+                    Engine.Play(float.Parse(strValue, CultureInfo.InvariantCulture));
                     PrintScreen();
                     break;
                 case "reset":
                     GameObject.Find("GameManager").GetComponent<GameManager>().ResetGame();
                     break;
                 case "goto":
-                    GameObject.Find("SceneMenu").GetComponent<BSceneManager>().GotoScene(astrWords[1]);
-                    break;
-                case "":
-                    break;
-                default:
-                    Console.WriteLine("Commands: pads NAME,NAME,... | axis NAME VALUE | run SECONDS | reset | goto NAME");
+                    GameObject.Find("SceneMenu").GetComponent<BSceneManager>().GotoScene(strValue);
                     break;
             }
         }
@@ -55,17 +48,16 @@ class Program
             var playerController = player.GetComponent<PlayerController>();
             var body = playerController.RobotModel.Find("Body").GetComponent<Renderer>();
             var circle = player.transform.Find("Circle").GetComponent<SpriteRenderer>();
-            Console.WriteLine(player.name + " " + Shown(player.activeSelf) + " at " + player.transform.position
-                + " infected " + playerController.IsInfected + " stunned " + playerController.IsStunned
-                + " body " + body.material.color + " circle " + Shown(circle.enabled));
+            Console.WriteLine($"{player.name}{Shown(player.activeSelf)} at {player.transform.position} infected {playerController.IsInfected}"
+                + $" stunned {playerController.IsStunned} body {body.material.color} circle{Shown(circle.enabled)}");
         }
-        Console.WriteLine("GameOverPanel " + Shown(gameManager.GameOverPanel.activeSelf));
+        Console.WriteLine("GameOverPanel" + Shown(gameManager.GameOverPanel.activeSelf));
         foreach (var strName in new[] { "Main Camera", "Follow Camera", "Orbit Camera", "Follower", "Enemy" })
         {
             Console.WriteLine(strName + " at " + GameObject.Find(strName).transform.position);
         }
-        Console.WriteLine("Arena holds " + GameObject.Find("Arena").transform.childCount + " blocks");
+        Console.WriteLine("Arena edge holds " + GameObject.Find("Arena").transform.childCount + " blocks");
     }
 
-    static string Shown(bool bolShown) => bolShown ? "shown" : "hidden";
+    static string Shown(bool bolShown) => bolShown ? " shown" : " hidden";
 }
