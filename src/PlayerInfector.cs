@@ -24,9 +24,10 @@ public class PlayerInfector : MonoBehaviour
         // countdown.
         if (GetConnectedPlayerCount() > 1 && !IsAPlayerInfected())
         {
-            // The index covers the first N list entries, where N is the count of connected pads.
-            var intIndex = Random.Range(0, GetConnectedPlayerCount());
-            Players[intIndex].GetComponent<PlayerController>().IsInfected = true;
+            // The index covers the connected players only, so an unplugged slot is never infected.
+            var connectedPlayers = Players.FindAll(player => player.GetComponent<PlayerController>().IsConnected);
+            var intIndex = Random.Range(0, connectedPlayers.Count);
+            connectedPlayers[intIndex].GetComponent<PlayerController>().IsInfected = true;
             // The integer Random.Range excludes the maximum, so 120 and 180 give 120 to 179
             // seconds.
             InfectionTime = Random.Range(MinimumTime, MaximumTime);
