@@ -29,7 +29,6 @@ public class GameTests
     static Vector3 Facing(Transform transform) => transform.rotation * Vector3.forward;
     static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.01f) => Assert.True((expected - actual).magnitude < tolerance);
 
-
     [Fact]
     public void PadsShowAndConnectTheirPlayersOnly()
     {
