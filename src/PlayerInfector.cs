@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class PlayerInfector : MonoBehaviour
@@ -20,8 +21,8 @@ public class PlayerInfector : MonoBehaviour
 
     void Update()
     {
-        // Fires whenever more than one pad is connected and no one is infected, and starts a new
-        // countdown.
+        // Fires whenever more than one player's pad is connected and no one is infected, and
+        // starts a new countdown.
         if (GetConnectedPlayerCount() > 1 && !IsAPlayerInfected())
         {
             // The index covers the connected players only, so an unplugged slot is never infected.
@@ -48,7 +49,7 @@ public class PlayerInfector : MonoBehaviour
         string[] joystickNames = Input.GetJoystickNames();
 
         int intPlayerCount = 0;
-        foreach (string strJoystickName in joystickNames)
+        foreach (string strJoystickName in joystickNames.Take(Players.Count))
         {
             if (strJoystickName != "")
             {

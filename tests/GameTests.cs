@@ -40,6 +40,7 @@ public class GameTests
             Assert.Equal(new[] { true, false, true, false }, GameManager.Players.Select(player => player.activeSelf));
             Assert.False(Player(2).IsInfected || Player(4).IsInfected);
         }
+        Load("", "", "", "", "E", "F");
     }
 
     [Fact]
