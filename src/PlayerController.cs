@@ -98,9 +98,8 @@ class PlayerController : MonoBehaviour
             otherPlayerController.IsInfected = true;
             otherPlayerController.IsStunned = true;
 
-            // The coroutine runs on the other player, so deactivating that player stops it and
-            // leaves the player stunned.
-            otherPlayerController.StartCoroutine(otherPlayerController.RemoveStun());
+            // The coroutine runs on the manager, so hiding the other player does not stop it.
+            GameManager.StartCoroutine(otherPlayerController.RemoveStun());
 
             IsInfected = false;
 
