@@ -34,10 +34,9 @@ public class CameraZoom : MonoBehaviour
     /// </summary>
     Vector3 GetCenterPointBetweenPlayers()
     {
-        var centerPoint = new Vector3(0, 0, 0);
+        var centerPoint = Vector3.zero;
         float count = 0f;
 
-        var centerPointV3 = centerPoint;
         foreach (GameObject player in Players)
         {
             PlayerController playerController = player.GetComponent<PlayerController>();
@@ -49,8 +48,6 @@ public class CameraZoom : MonoBehaviour
             }
         }
 
-        centerPointV3 = count > 0 ? centerPoint / count : Vector3.zero;
-
-        return centerPointV3;
+        return count > 0 ? centerPoint / count : Vector3.zero;
     }
 }
