@@ -65,7 +65,6 @@ public class PlayerInfector : MonoBehaviour
     /// </summary>
     bool IsAPlayerInfected()
     {
-        bool bolFoundInfectedPlayer = false;
         foreach (GameObject player in Players)
         {
             PlayerController playerController = player.GetComponent<PlayerController>();
@@ -75,7 +74,7 @@ public class PlayerInfector : MonoBehaviour
             }
         }
 
-        return bolFoundInfectedPlayer;
+        return false;
     }
 
     /// <summary>
